@@ -20,6 +20,7 @@ public class Panel_Level_1 :Panel_Level_Base
             // The stored maximum only ever increases, so replaying an earlier level keeps later
             // progress.
             PlayerPrefs.SetInt("currentMaxLevel", 2);
+            LevelManager.currentMaxLevel = 2;
         }
 
         BeClearedByTheCustoms(0);

@@ -18,6 +18,7 @@ public class Panel_Level_2 : Panel_Level_Base
         if (LevelManager.currentMaxLevel < 3)
         {
             PlayerPrefs.SetInt("currentMaxLevel", 3);
+            LevelManager.currentMaxLevel = 3;
         }
         BeClearedByTheCustoms(1);
     }

@@ -18,6 +18,7 @@ public class Panel_Level_3 : Panel_Level_Base
         if (LevelManager.currentMaxLevel < 4)
         {
             PlayerPrefs.SetInt("currentMaxLevel", 4);
+            LevelManager.currentMaxLevel = 4;
         }
         BeClearedByTheCustoms(2);
     }

@@ -18,6 +18,7 @@ public class Panel_Level_4 : Panel_Level_Base
         if (LevelManager.currentMaxLevel < 5)
         {
             PlayerPrefs.SetInt("currentMaxLevel", 5);
+            LevelManager.currentMaxLevel = 5;
         }
         BeClearedByTheCustoms(3);
     }

@@ -18,6 +18,7 @@ public class Panel_Level_5 : Panel_Level_Base
         if (LevelManager.currentMaxLevel < 6)
         {
             PlayerPrefs.SetInt("currentMaxLevel", 6);
+            LevelManager.currentMaxLevel = 6;
         }
         BeClearedByTheCustoms(4);
     }

@@ -18,6 +18,7 @@ public class Panel_Level_6 : Panel_Level_Base
         if (LevelManager.currentMaxLevel < 7)
         {
             PlayerPrefs.SetInt("currentMaxLevel", 7);
+            LevelManager.currentMaxLevel = 7;
         }
         BeClearedByTheCustoms(5);
     }

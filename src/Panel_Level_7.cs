@@ -18,6 +18,7 @@ public class Panel_Level_7 : Panel_Level_Base
         if (LevelManager.currentMaxLevel < 8)
         {
             PlayerPrefs.SetInt("currentMaxLevel", 8);
+            LevelManager.currentMaxLevel = 8;
         }
         BeClearedByTheCustoms(6);
     }

@@ -18,6 +18,7 @@ public class Panel_Level_8 : Panel_Level_Base
         if (LevelManager.currentMaxLevel < 9)
         {
             PlayerPrefs.SetInt("currentMaxLevel", 9);
+            LevelManager.currentMaxLevel = 9;
         }
         BeClearedByTheCustoms(7);
     }

@@ -10,7 +10,7 @@ public class Player_5 : Player_Base
     /// Messages[14], and Messages[0] moves from the first send.
     /// </summary>
     public Transform[] Messages;
-    PlayMessages playMessages;
+    TimeHelper.FunHandle playMessages;
     int step;       //步骤
     #endregion
 

@@ -3,6 +3,18 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// 枚举用于检测上一步操作对象
+/// </summary>
+public enum Level8DragMode
+{
+    cigarette,//烟
+    chimney,//烟囱
+    slotChimney,//检测拖拽物体下面的对象是否为烟囱
+    slotCigarette,//检测拖拽物体下面的对象是否为烟
+    BottomFloor,//最底层的UI,拖动时不透明
+}
+
+/// <summary>
 /// 第八关 玩家组件
 /// </summary>
 public class Player_8 : Player_Base
@@ -124,17 +136,6 @@ public class Player_8 : Player_Base
             Weapon.GetComponent<SceneItem>().GetThisItemForInventory();
             WeaponTooltip.SetActive(false);
         }
-    }
-
-    /// <summary>
-    /// 枚举用于检测上一步操作对象
-    /// </summary>
-    public enum Level8DragMode
-    {
-        cigarette,//烟
-        chimney,//烟囱
-        slotChimney,//检测拖拽物体下面的对象是否为烟囱
-        slotCigarette,//检测拖拽物体下面的对象是否为烟
     }
 
     /// <summary>
