@@ -165,6 +165,11 @@ namespace UnityEngine
             return recording;
         }
 
+        public static bool IsRecording(string deviceName)
+        {
+            return recording != null;
+        }
+
         public static int GetPosition(string deviceName)
         {
             return position;

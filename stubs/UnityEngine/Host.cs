@@ -23,7 +23,7 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects)
+            foreach (GameObject go in objects.ToArray())
             {
                 MarkDestroyed(go);
             }
