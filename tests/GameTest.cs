@@ -197,51 +197,43 @@ public abstract class GameTest
     }
 
     /// <summary>
-    /// Registers a level's panel and its scene, whose player is tagged Player.
+    /// Registers a level's panel and the prefab of its scene.
     /// </summary>
-    protected static void RegisterLevel<T>(int level, Action<GameObject, T> build) where T : Component
+    protected static void RegisterLevel(int level, Action<GameObject> build)
     {
         Host.Prefab("UIPanel/Panel_Level_" + level, root =>
         {
             root.AddComponent<CanvasGroup>();
             Add(root, typeof(GameRoot).Assembly.GetType("Panel_Level_" + level));
         });
-        Host.Prefab("UIPanel/Panel_MainScene_" + level, root =>
-        {
-            T player = Add<T>(root, "Player");
-            player.tag = "Player";
-            build?.Invoke(root, player);
-            Wire(player);
-        });
+        Host.Prefab("UIPanel/Panel_MainScene_" + level, build);
     }
 
     /// <summary>
-    /// Opens a level from the home page through level select, and steps a frame to start its scene.
+    /// Opens a level from level select, and steps a frame to start its scene.
     /// </summary>
     protected static Panel_Level_Base OpenLevel(int level)
     {
-        Find<Panel_HomePage>().SelectLevel();
         typeof(Panel_SelectLevel).GetMethod("SelectLevel_" + level).Invoke(Find<Panel_SelectLevel>(), null);
         Host.Step(Frame);
-        Transform canvas = GameObject.Find("Canvas").transform;
-        for (int i = 0; i < canvas.childCount; i++)
-        {
-            Panel_Level_Base panel = canvas.GetChild(i).GetComponent<Panel_Level_Base>();
-            if (panel != null && panel.GetType().Name == "Panel_Level_" + level)
-            {
-                return panel;
-            }
-        }
-        return null;
+        return (Panel_Level_Base)GameObject.Find("Panel_Level_" + level + "(Clone)").GetComponent<BasePanel>();
     }
 
     /// <summary>
-    /// Starts the game with the level open, enters it and returns its player.
+    /// Starts the game with the level open, enters it from the home page and returns its player,
+    /// tagged Player in the level's scene.
     /// </summary>
     protected static T EnterLevel<T>(int level, Action<GameObject, T> build = null) where T : Player_Base
     {
-        RegisterLevel(level, build);
+        RegisterLevel(level, scene =>
+        {
+            T player = Add<T>(scene, "Player");
+            player.tag = "Player";
+            build?.Invoke(scene, player);
+            Wire(player);
+        });
         StartGame(level);
+        Find<Panel_HomePage>().SelectLevel();
         OpenLevel(level);
         return Tagged<T>("Player");
     }
