@@ -9,13 +9,6 @@ using Xunit;
 
 public class ControlTests : GameTest
 {
-    static T At<T>(GameObject parent, string name, float x, float y) where T : Component
-    {
-        T c = Add<T>(parent, name);
-        c.transform.position = new Vector3(x, y, 0);
-        return c;
-    }
-
     static void Pull(Component c, float dx, float dy, int times)
     {
         for (int i = 0; i < times; i++)

@@ -79,6 +79,13 @@ public abstract class GameTest
         }
     }
 
+    protected static T At<T>(GameObject parent, string name, float x, float y) where T : Component
+    {
+        T c = Add<T>(parent, name);
+        c.transform.position = new Vector3(x, y, 0);
+        return c;
+    }
+
     protected static T Find<T>() where T : UnityEngine.Object
     {
         return UnityEngine.Object.FindObjectOfType<T>();

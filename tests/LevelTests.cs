@@ -5,13 +5,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-    static T At<T>(GameObject scene, string name, float x, float y) where T : Component
-    {
-        T c = Add<T>(scene, name);
-        c.transform.position = new Vector3(x, y, 0);
-        return c;
-    }
-
     static void Shake()
     {
         Input.acceleration = new Vector3(0, 0, 0);
