@@ -384,13 +384,13 @@ public class LevelTests : GameTest
         player.passLevel.SetActive(false);
         player.Die.SetActive(false);
 
-        Blow(0.95f);
-        Host.Step(Frame);
-        Assert.False(player.Die.activeSelf);
-        Blow(0);
         Drag(player.Cloud.gameObject, new Vector2(0, 500), new Vector2(400, 500));
         Host.Step(Frame);
         Assert.Equal("天阴了~", player.Text_InvalidAttack.text);
+        Blow(0.95f);
+        Host.Run(2 * Frame, Frame);
+        Assert.False(player.Die.activeSelf);
+        Blow(0);
         for (int i = 0; i < 10; i++)
         {
             player.Billboard();
@@ -476,15 +476,6 @@ public class LevelTests : GameTest
         player.LabelSkill_1.GetComponent<Level7_DragUI>().SelectSkill();
         Assert.Equal("HP:20", player.playerBlood.text);
 
-        DragOnto(slots[0], slots[1], 0);
-        Assert.True(slots[1] == null);
-        Assert.Equal("+10", slots[0].GetChild(0).GetComponentInChildren<Text>().text);
-        DragOnto(slots[0], slots[2], 0);
-        Assert.Equal("+20", slots[0].GetChild(0).GetComponentInChildren<Text>().text);
-        DragOnto(slots[0], slots[3], 0);
-        Assert.True(slots[0] == null && slots[3] == null);
-        Assert.True(player.BottomSlotSkill_3.gameObject.activeSelf);
-
         Transform label = player.LabelSkill_1;
         DragOnto(label, player.LabelSkill_2, 10);
         Assert.Equal("技能二", label.GetComponentInChildren<Text>().text);
@@ -493,7 +484,18 @@ public class LevelTests : GameTest
         Assert.Equal("技能三", label.GetComponentInChildren<Text>().text);
         Assert.Same(player.SkillLevel_3, label.GetComponent<Image>().sprite);
         Assert.Equal(3, label.GetComponent<Level7_DragUI>().CurrentSkillLevel);
+        DragOnto(label, player.BottomSlotSkill_3.transform, 10);
+        Assert.False(label == null);
         Assert.False(player.BottomSlotSkill_4.gameObject.activeSelf);
+
+        DragOnto(slots[0], slots[1], 0);
+        Assert.True(slots[1] == null);
+        Assert.Equal("+10", slots[0].GetChild(0).GetComponentInChildren<Text>().text);
+        DragOnto(slots[0], slots[2], 0);
+        Assert.Equal("+20", slots[0].GetChild(0).GetComponentInChildren<Text>().text);
+        DragOnto(slots[0], slots[3], 0);
+        Assert.True(slots[0] == null && slots[3] == null);
+        Assert.True(player.BottomSlotSkill_3.gameObject.activeSelf);
 
         DragOnto(label, player.BottomSlotSkill_3.transform, 10);
         Assert.True(label == null);
@@ -569,7 +571,11 @@ public class LevelTests : GameTest
         Assert.True(player.HorizontalChimney == null && player.VerticalChimney == null);
         Assert.Equal(11, slot.GetItemID());
 
-        DragOnto(slot.transform.GetChild(0), player.Chimney, 10);
+        Transform chimney = slot.transform.GetChild(0);
+        DragOnto(chimney, player.playermouth, 200);
+        Assert.Equal(slot.transform.position, chimney.position);
+        Assert.Same(slot.transform, chimney.parent);
+        DragOnto(chimney, player.Chimney, 10);
         Assert.Equal(1, player.Chimney.GetComponent<Image>().color.a);
         Assert.Equal(0, slot.transform.childCount);
         Assert.False(player.CigaretteDialogBox.activeSelf);
@@ -594,17 +600,19 @@ public class LevelTests : GameTest
         Assert.Equal(9, PlayerPrefs.GetInt("currentMaxLevel"));
     }
 
-    [Fact]
-    public void Level8TwoHitsWithOneItemLose()
+    [Theory]
+    [InlineData(9, 11, "妖怪，还我爷爷！")]
+    [InlineData(11, 9, "打人是不对的")]
+    public void Level8TwoHitsWithOneItemLose(int itemId, int otherId, string lostText)
     {
         Player_8 player = Level8();
-        Hold(9);
+        Hold(itemId);
         player.Attack();
-        Hold(11, 1);
+        Hold(otherId, 1);
         player.Attack();
         Assert.Null(Find<Panel_Lost>());
         Tagged<Inventory>("Inventory").UseItem(0);
         player.Attack();
-        Assert.Equal("妖怪，还我爷爷！", LostText);
+        Assert.Equal(lostText, LostText);
     }
 }
