@@ -387,6 +387,8 @@ public class LevelTests : GameTest
         Drag(player.Cloud.gameObject, new Vector2(0, 500), new Vector2(400, 500));
         Host.Step(Frame);
         Assert.Equal("天阴了~", player.Text_InvalidAttack.text);
+        Drag(player.Cloud.gameObject, new Vector2(300, 500), new Vector2(100, 500));
+        Assert.Equal(player.sun.position, player.Cloud.position);
         Blow(0.95f);
         Host.Run(2 * Frame, Frame);
         Assert.False(player.Die.activeSelf);

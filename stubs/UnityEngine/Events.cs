@@ -13,6 +13,12 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> listeners = new List<Delegate>();
 
+        // The listeners to call now: one whose target object has been destroyed is skipped.
+        internal Delegate[] Live()
+        {
+            return listeners.FindAll(d => !(d.Target is Object o) || o != null).ToArray();
+        }
+
         // A copy for a cloned object, its listeners pointed at the clone where they target the original.
         internal UnityEventBase Copy(Func<Delegate, Delegate> remap)
         {
@@ -31,7 +37,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (UnityAction call in listeners.ToArray())
+            foreach (UnityAction call in Live())
             {
                 call();
             }
@@ -47,7 +53,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in listeners.ToArray())
+            foreach (UnityAction<T0> call in Live())
             {
                 call(arg0);
             }
