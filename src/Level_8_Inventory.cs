@@ -167,6 +167,7 @@ public class Level_8_Inventory : Inventory {
         // All four slots are reset first so only one slot shows the selected sprite.
         for (int i = 0; i < slotList.Length; i++) {
             slotList[i].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Items/Slot");
+            isSelectList[i] = false;
         }
 
         slotList[slotIndex].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Items/SelectSlot");

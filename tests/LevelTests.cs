@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -544,6 +545,13 @@ public class LevelTests : GameTest
         return half.transform;
     }
 
+    static void Tap(Transform item)
+    {
+        Host.Pointer(item.gameObject, EventTriggerType.PointerDown, item.position, new Vector2(0, 0));
+        Host.Pointer(item.gameObject, EventTriggerType.PointerUp, item.position, new Vector2(0, 0));
+        item.GetComponent<Button>().onClick.Invoke();
+    }
+
     static Player_8 Level8()
     {
         return EnterLevel<Player_8>(8, (scene, p) =>
@@ -577,7 +585,13 @@ public class LevelTests : GameTest
         DragOnto(chimney, player.playermouth, 200);
         Assert.Equal(slot.transform.position, chimney.position);
         Assert.Same(slot.transform, chimney.parent);
+        Inventory inventory = Tagged<Inventory>("Inventory");
+        inventory.StoreItem(InventoryManager.Instance.GetItemById(9));
+        Host.Step(Frame);
+        Tap(chimney);
+        Tap(inventory.slotList[1].transform.GetChild(0));
         DragOnto(chimney, player.Chimney, 10);
+        Assert.Equal(9, player.playerCurrentSelectItem.ID);
         Assert.Equal(1, player.Chimney.GetComponent<Image>().color.a);
         Assert.Equal(0, slot.transform.childCount);
         Assert.False(player.CigaretteDialogBox.activeSelf);
