@@ -35,4 +35,9 @@ public class GameRoot : MonoBehaviour
             Destroy(this);
         });
     }
+
+    private void OnDestroy()
+    {
+        Microphone.End(device);
+    }
 }

@@ -18,7 +18,7 @@ public class HandClickEffects : MonoBehaviour {
 		if(transform.localScale.x > 1.8f)
 		{
 			transform.localScale = new Vector3(1f,1f,1f);
-			image.CrossFadeAlpha(255,0f,true);
+			image.CrossFadeAlpha(1,0f,true);
 		}
 		image.CrossFadeAlpha(0,0.25f,true);
 		Vector3 scale = transform.localScale;

@@ -133,7 +133,7 @@ public class Player_2 : Player_Base
         {
             Destroy(Clound.GetComponent<DragUI_Horizontal_OnePoint>());
             Clound.raycastTarget = false;
-            ray.CrossFadeAlpha(255, alphaSpeed, true);
+            ray.CrossFadeAlpha(1, alphaSpeed, true);
             Cover.SetActive(true);
             TimeHelper.Timer(2f, delegate ()
             {
@@ -178,12 +178,12 @@ public class Player_2 : Player_Base
         {
             Vector3 scale = umbrella.transform.localScale;
             umbrella.transform.localScale = new Vector3(scale.x * 1.001f, scale.y * 1.001f, scale.z);
-            umbrella.CrossFadeAlpha(255, 0.3f, true);
+            umbrella.CrossFadeAlpha(1, 0.3f, true);
             umbrella.transform.position = new Vector3(Mathf.Lerp(umbrella.transform.position.x, UmbrellaTarget.position.x, moveSpeed * Time.deltaTime), Mathf.Lerp(umbrella.transform.position.y, UmbrellaTarget.position.y, moveSpeed * Time.deltaTime), 0);
         }
         else
         {
-            umbrellaText.CrossFadeAlpha(255, 0.3f, true);
+            umbrellaText.CrossFadeAlpha(1, 0.3f, true);
             TimeHelper.Timer(1f, delegate ()
             {
                 step++;
@@ -201,7 +201,7 @@ public class Player_2 : Player_Base
         // and, after 2 seconds, the character is replaced by the death image.
         if (Vector3.Distance(ElectricFan.transform.position, ElectricFanTarget.position) < 3)
         {
-            Wind.CrossFadeAlpha(255, 0.3f, true);
+            Wind.CrossFadeAlpha(1, 0.3f, true);
             umbrella.CrossFadeAlpha(0, 0.3f, true);
             umbrellaText.CrossFadeAlpha(0, 0.3f, true);
             TimeHelper.Timer(2, delegate ()

@@ -131,7 +131,7 @@ public class Player_3 : Player_Base
         // Each rub raises the text alpha by 0.05, so about ten rubs from fully transparent reach
         // the 0.5 threshold that grants the item.
         BillboardText.color = new Color(color.r, color.g, color.b, color.a += 0.05f);
-        if (BillboardText.color.a >= 0.5f)
+        if (BillboardText.color.a >= 0.5f && Billboard_SceneItem != null)
         {
             Billboard_SceneItem.GetThisItemForInventory();
             step = 1;

@@ -308,7 +308,7 @@ public class Player_5 : Player_Base
                 break;
             case 3:                 //超大弹幕
                 cover.SetActive(true);
-                Crowd.CrossFadeAlpha(255, 1.5f, true);
+                Crowd.CrossFadeAlpha(1, 1.5f, true);
                 if (Vector3.Distance(BulletScreen.position, BulletScreenTarget.position) < 5f)
                 {
                     Die.SetActive(true);

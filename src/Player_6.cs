@@ -138,9 +138,9 @@ public class Player_6 : Player_Base
         InvalidAttack(string.Empty, Resources.Load<AudioClip>("AudioClips/Erasure"));
         Color color = BillboardText.color;
         // Each call raises alpha by 0.05, so from fully clear it takes ten taps to reach 0.5.
-        // Every call at or above 0.5 adds to step again, which can push step past 3 early.
+        // Only the tap that still finds the item grants it and adds to step.
         BillboardText.color = new Color(color.r, color.g, color.b, color.a += 0.05f);
-        if (BillboardText.color.a >= 0.5f)
+        if (BillboardText.color.a >= 0.5f && Billboard_SceneItem != null)
         {
             Billboard_SceneItem.GetThisItemForInventory();
             step++;
@@ -276,12 +276,20 @@ public class Player_6 : Player_Base
     protected override void Start()
     {
         base.Start();
-        // Throws if no microphone is present, since it reads the first device without checking.
+        // With no microphone there is nothing to record, and the blow step never comes.
+        if (Microphone.devices.Length == 0)
+        {
+            return;
+        }
         device = Microphone.devices[0];
         // Loops a 999-second recording at 500 Hz, so the read position wraps and GetPosition can
         // come back lower than before.
         micRecord = Microphone.Start(device, true, 999, 500);
 
+    }
+    void OnDestroy()
+    {
+        Microphone.End(device);
     }
     void MicrophoneDetection()
     {

@@ -311,7 +311,7 @@ public class Player_7 : Player_Base
         }
         // The final merge is tried only when neither path matched and both the label and slot
         // lines have reached their maximum.
-        if (isLabelMax && isSlotMax)
+        if (isLabelMax && isSlotMax && BottomSlotSkill_3 != null)
         {
             UltimateDetection(detectionTrans, BottomSlotSkill_3.transform);
         }
@@ -381,10 +381,10 @@ public class Player_7 : Player_Base
         {
             return false;
         }
-        if (Vector3.Distance(detectionTrans.position, targetTrans.position) <= 20)
+        if (Vector3.Distance(detectionTrans.position, targetTrans.position) <= 20 && UpdateCurrentSkillLevel(detectionTrans, targetTrans) != -1)
         {
             // Levels add together only up to 4 (1+1=2, 2+1=3, 1+3=4, 2+2=4); any other pair gives
-            // -1.
+            // -1 and is not merged.
             currentSkillLevel = UpdateCurrentSkillLevel(detectionTrans, targetTrans);
             // The first merge creates the +N text under the slot's icon; later merges reuse that
             // text.

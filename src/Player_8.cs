@@ -240,10 +240,10 @@ public class Player_8 : Player_Base
                 {
                     return;
                 }
-                HorizontalChimney.GetComponent<Image>().CrossFadeAlpha(255, 3, true);
+                HorizontalChimney.GetComponent<Image>().CrossFadeAlpha(1, 3, true);
                 break;
             case 1:
-                Smoke.CrossFadeAlpha(255, 1, true);
+                Smoke.CrossFadeAlpha(1, 1, true);
 
                 TimeHelper.Timer(1.3f, delegate () {
                     CigaretteDialogBox.SetActive(true);

@@ -107,7 +107,7 @@ public abstract class Player_Base : MonoBehaviour
 
         // Duration 0 makes the text opaque at once, and the position reset restarts a message that
         // is still rising.
-        Text_InvalidAttack.CrossFadeAlpha(255, 0, true);
+        Text_InvalidAttack.CrossFadeAlpha(1, 0, true);
         Text_InvalidAttack.transform.position = textPosition;
         Text_InvalidAttack.text = description;
 
@@ -122,7 +122,7 @@ public abstract class Player_Base : MonoBehaviour
     {
         invalidAttack = false;
 
-        Text_InvalidAttack.CrossFadeAlpha(255, 0, true);
+        Text_InvalidAttack.CrossFadeAlpha(1, 0, true);
         Text_InvalidAttack.transform.position = textPosition;
         Text_InvalidAttack.text = description;
 
@@ -144,7 +144,7 @@ public abstract class Player_Base : MonoBehaviour
     {
         invalidAttack = false;
 
-        Text_InvalidAttack.CrossFadeAlpha(255, 0, true);
+        Text_InvalidAttack.CrossFadeAlpha(1, 0, true);
         Text_InvalidAttack.transform.position = textPosition;
         // playerCurrentSelectItem must be set before this overload is called.
         Text_InvalidAttack.text = playerCurrentSelectItem.Description;

@@ -91,11 +91,18 @@ public class TimeHelper {
         {
             target.sprite = nextImage;	//更换图片
         }
-        // Never reset here, so alpha keeps rising past 1, and the shared timer is left nonzero for
-        // other helpers.
+        else if(target.color.a >= 1)
+        {
+            // The fade is over: alpha stays at 1 and the shared timer is left at 0.
+            return;
+        }
         timer += Time.deltaTime;	//计时器
 		//修改透明度
-		target.color = new Color(target.color.r, target.color.g, target.color.b, timer / transitionSpeed);
+		target.color = new Color(target.color.r, target.color.g, target.color.b, Mathf.Clamp(timer / transitionSpeed, 0, 1));
+        if(timer >= transitionSpeed)
+        {
+            timer = 0;
+        }
 
         Debug.Log(target.color.a);
 	}

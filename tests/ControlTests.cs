@@ -224,6 +224,9 @@ public class ControlTests : GameTest
         Assert.Null(image.sprite);
         frames(1, () => TimeHelper.ChangeNextImage(image, next, 1));
         Assert.Same(next, image.sprite);
+        frames(3, () => TimeHelper.ChangeNextImage(image, Resources.Load<Sprite>("Effects/Faded"), true, 1));
+        Assert.Equal(1, image.color.a);
+        Assert.Equal(0, TimeHelper.timer);
 
         VideoClip clip = new VideoClip();
         frames(3, () => TimeHelper.ChangeNextMovie(movie, clip, canvas, 1));

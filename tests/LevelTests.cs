@@ -108,10 +108,10 @@ public class LevelTests : GameTest
         Assert.Equal(300, player.Clound.transform.position.x);
         Host.Step(Frame);
         Assert.Null(player.Clound.GetComponent<DragUI_Horizontal_OnePoint>());
-        Assert.Equal(255, player.ray.crossFadeAlpha);
+        Assert.Equal(1, player.ray.crossFadeAlpha);
 
         Host.Run(6, Frame);
-        Assert.Equal(255, player.umbrellaText.crossFadeAlpha);
+        Assert.Equal(1, player.umbrellaText.crossFadeAlpha);
         Assert.False(player.Cover.activeSelf);
         player.ElectricFanFuction();
         Host.Run(5.5f, Frame);
@@ -174,6 +174,8 @@ public class LevelTests : GameTest
         player.Billboard();
         TakeItem();
         Assert.Equal(5, Tagged<Inventory>("Inventory").slotList[0].GetItemID());
+        player.Billboard();
+        Assert.Null(Find<Panel_GetElement>());
 
         Shake();
         Host.Run(1.5f, Frame);
@@ -399,6 +401,9 @@ public class LevelTests : GameTest
             player.Billboard();
         }
         TakeItem();
+        player.Billboard();
+        Host.Step(Frame);
+        Assert.Null(Find<Panel_GetElement>());
         Assert.False(player.Die.activeSelf);
 
         Blow(0.95f);
@@ -414,8 +419,9 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Level6ThreeHitsWithOneItemLose()
+    public void Level6ThreeHitsWithOneItemLoseWithOrWithoutAMicrophone()
     {
+        Microphone.plugged = false;
         Player_6 player = Level6();
         Hold(6);
         player.Attack();
@@ -425,7 +431,7 @@ public class LevelTests : GameTest
         Assert.Equal("不疼不痒，刚刚好", LostText);
     }
 
-    static Player_7 Level7()
+    static Player_7 Level7(int firstItem = 2)
     {
         Player_7 player = EnterLevel<Player_7>(7, (scene, p) =>
         {
@@ -457,7 +463,7 @@ public class LevelTests : GameTest
         player.PassLevel.SetActive(false);
         player.Die.SetActive(false);
         Inventory inventory = Tagged<Inventory>("Inventory");
-        foreach (int id in new[] { 2, 1, 7, 8 })
+        foreach (int id in new[] { firstItem, 1, 7, 8 })
         {
             inventory.StoreItem(InventoryManager.Instance.GetItemById(id));
         }
@@ -513,7 +519,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Level7LabelsOfOtherLevelsDoNotMergeAndHealingTheBossTo100OrTappingTheBombLoses()
+    public void Level7UnmatchedSkillsDoNotMergeAndHealingTheBossTo100OrTappingTheBombLoses()
     {
         Player_7 player = Level7();
         Level7_DragUI skill = player.LabelSkill_1.GetComponent<Level7_DragUI>();
@@ -532,7 +538,11 @@ public class LevelTests : GameTest
         Assert.Equal("再多的技能也抵挡不住我强大的内心", LostText);
 
         Restart();
-        player = Level7();
+        player = Level7(3);
+        Vector3 axeSpot = player.SlotSkill_2.position;
+        DragOnto(player.SlotSkill_2, player.SlotSkill_1, 0);
+        Assert.False(player.SlotSkill_1 == null);
+        Assert.Equal(axeSpot, player.SlotSkill_2.position);
         player.SlotSkill_4.GetComponent<Button>().onClick.Invoke();
         Assert.Equal("少年郎，你越打我我越开心", LostText);
     }
@@ -596,7 +606,7 @@ public class LevelTests : GameTest
         Assert.Equal(0, slot.transform.childCount);
         Assert.False(player.CigaretteDialogBox.activeSelf);
         Host.Run(1.4f, Frame);
-        Assert.Equal(255, player.Smoke.crossFadeAlpha);
+        Assert.Equal(1, player.Smoke.crossFadeAlpha);
         Assert.True(player.CigaretteDialogBox.activeSelf);
 
         DragOnto(player.Xiang, player.Yan, 10);

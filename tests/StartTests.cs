@@ -11,6 +11,7 @@ public class StartTests : GameTest
         Host.Step(Frame);
         Assert.True(gameRoot.moviePlayer.activeSelf);
         Assert.False(gameRoot.canvas.activeSelf);
+        Assert.True(Microphone.IsRecording("Microphone"));
 
         Host.Run(2.9f, Frame);
         Assert.False(gameRoot.canvas.activeSelf);
@@ -24,7 +25,7 @@ public class StartTests : GameTest
         Assert.Equal(1, Alpha(home));
         Assert.Equal(0, Alpha(Find<Panel_SelectLevel>()));
         Assert.Same(gameRoot.canvas.transform, home.transform.parent);
-        Assert.True(Microphone.IsRecording("Microphone"));
+        Assert.False(Microphone.IsRecording("Microphone"));
         // The home page is the top panel: popping it leaves nothing to pop.
         UIManager.Instance.PopPanel();
         Assert.Equal(0, Alpha(home));

@@ -146,16 +146,22 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// One device that records into a looping clip; the host feeds the samples it hears.
+    /// One device, unless the host unplugs it, that records into a looping clip; the host feeds the
+    /// samples it hears.
     /// </summary>
     public static class Microphone
     {
         static AudioClip recording;
         static int position;
 
+        /// <summary>
+        /// Host side: whether the device is there.
+        /// </summary>
+        public static bool plugged = true;
+
         public static string[] devices
         {
-            get { return new[] { "Microphone" }; }
+            get { return plugged ? new[] { "Microphone" } : new string[0]; }
         }
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
@@ -163,6 +169,12 @@ namespace UnityEngine
             recording = new AudioClip(deviceName, lengthSec * frequency);
             position = 0;
             return recording;
+        }
+
+        public static void End(string deviceName)
+        {
+            recording = null;
+            position = 0;
         }
 
         public static bool IsRecording(string deviceName)
@@ -189,8 +201,8 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            recording = null;
-            position = 0;
+            End(null);
+            plugged = true;
         }
     }
 }

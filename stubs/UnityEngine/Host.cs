@@ -1,6 +1,6 @@
 // Engine stand-in (not Unity): the host's side of the engine. It holds the scene, wakes, starts
-// and updates the scripts, builds and clones prefabs, carries out destroys at the end of a frame,
-// and hands pointer events and keys to the scene.
+// and updates the scripts, builds and clones prefabs, carries out destroys at the end of a frame
+// (a started script hears OnDestroy), and hands pointer events and keys to the scene.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -266,6 +266,7 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
+                Destroying(c);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
@@ -277,11 +278,21 @@ namespace UnityEngine
             objects.Remove(go);
             foreach (Component c in go.components)
             {
+                Destroying(c);
                 c.destroyed = true;
             }
             foreach (Transform child in go.transform.children)
             {
                 MarkDestroyed(child.gameObject);
+            }
+        }
+
+        // A script that has started hears of its end.
+        static void Destroying(Component c)
+        {
+            if (c is MonoBehaviour b && b.started && !c.destroyed)
+            {
+                Call(b, "OnDestroy");
             }
         }
 
