@@ -290,7 +290,7 @@ namespace UnityEngine
         // A script that has started hears of its end.
         static void Destroying(Component c)
         {
-            if (c is MonoBehaviour b && b.started && !c.destroyed)
+            if (c is MonoBehaviour b && b.started)
             {
                 Call(b, "OnDestroy");
             }
