@@ -287,10 +287,6 @@ public class Player_6 : Player_Base
         micRecord = Microphone.Start(device, true, 999, 500);
 
     }
-    void OnDestroy()
-    {
-        Microphone.End(device);
-    }
     void MicrophoneDetection()
     {
         // The blow only counts after the other two steps, because step must already be 2.

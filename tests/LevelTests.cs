@@ -381,9 +381,16 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Level6CloudBillboardAndABlowIntoTheMicrophoneWin()
+    public void Level6CloudBillboardAndABlowIntoTheMicrophoneWinAfterARestart()
     {
         Player_6 player = Level6();
+        for (int i = 0; i < 100; i++)
+        {
+            player.Attack();
+        }
+        Find<Panel_Lost>().Resart();
+        Host.Step(Frame);
+        player = Tagged<Player_6>("Player");
         player.passLevel.SetActive(false);
         player.Die.SetActive(false);
 
