@@ -183,7 +183,7 @@ public class Player_6 : Player_Base
         }
         // Called every frame while dying; the pass panel opens after six seconds by TimeHelper's
         // timer.
-        TimeHelper.Timer(6, new TimeHelper.FunHandle(() => { passLevel.SetActive(true); }));
+        TimeHelper.Timer(6, () => { passLevel.SetActive(true); });
     }
 
     public Transform MobilityController;

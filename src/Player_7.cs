@@ -102,7 +102,7 @@ public class Player_7 : Player_Base
         {
             // While the cover is shown, this fires every frame; the pass panel opens after 3.5 s
             // by TimeHelper's timer.
-            TimeHelper.Timer(3.5f, new TimeHelper.FunHandle(() => { PassLevel.SetActive(true); }));
+            TimeHelper.Timer(3.5f, () => { PassLevel.SetActive(true); });
         }
         if (TimeHelper.timer >= 2f)
         {
@@ -266,30 +266,29 @@ public class Player_7 : Player_Base
     {
         // Slot drags try the merge path with a 20-unit range; label drags try the upgrade path
         // with a 50-unit range. The first match wins and stops the search.
-        bool b = true;
         this.currentSkillLevel = currentSkillLevel;
         if (!isLabelSkill)
         {
          
             ///第二次的道具碰撞
-            if (DistanceDetection(detectionTrans, SlotSkill_1, b, ref currentSkillLevel))
+            if (DistanceDetection(detectionTrans, SlotSkill_1, true, ref currentSkillLevel))
             {
                 return true;
             }
-            if (DistanceDetection(detectionTrans, SlotSkill_2, b, ref currentSkillLevel))
+            if (DistanceDetection(detectionTrans, SlotSkill_2, true, ref currentSkillLevel))
             {
                 return true;
             }
-            if (DistanceDetection(detectionTrans, SlotSkill_3, b, ref currentSkillLevel))
+            if (DistanceDetection(detectionTrans, SlotSkill_3, true, ref currentSkillLevel))
             {
                 return true;
             }
-            if (DistanceDetection(detectionTrans, SlotSkill_4, b, ref currentSkillLevel))
+            if (DistanceDetection(detectionTrans, SlotSkill_4, true, ref currentSkillLevel))
             {
                 return true;
             }
         }
-        else if (isLabelSkill == b)
+        else if (isLabelSkill)
         {
             ///第一次的道具碰撞
             if (DistanceDetection(detectionTrans, LabelSkill_1))

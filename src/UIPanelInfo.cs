@@ -15,8 +15,7 @@ public class UIPanelInfo : ISerializationCallbackReceiver
     public void OnAfterDeserialize()
     {
         // panelTypeString must exactly match a UIPanelType name, otherwise Enum.Parse throws.
-        UIPanelType type = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
-        panelType = type;
+        panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType), panelTypeString);
     }
 
     public void OnBeforeSerialize()
